@@ -67,11 +67,14 @@ public class MainUIController : MonoBehaviour
     }
 
     public void ShowChartboostAd() {
+        UltimatePluginManager.Instance.ShowChartboostAds();
     }
     public void ShowChartboostRewarded() {
+        Chartboost_MobileAds.Instance.ShowChartboostRewarded("FreeCash200");
     }
     public void ShowUnityRewardedVideo()
     {
+        Unity_MobileAds.Instance.ShowUnityRewardedVideo("FreeCash200");
     }
     
 
@@ -109,6 +112,7 @@ public class MainUIController : MonoBehaviour
         // Reopens whatever menu the game scene chose before coming back, such as LevelSelection
         // after a win.
         OpenMenu(MissionManager.Instance.CurrentMenu);
+        DisableM2ForTutorialCompletion();
         updateTotalCoinsText();
         UpdateXPText();
         UpdateRefIfPurchased();
@@ -257,6 +261,7 @@ public class MainUIController : MonoBehaviour
             ButtonClickMusic();//just a sound clip
             switch (LastScreenVisited)
             {
+                case "MissionSelection":
                 case "MainMenu":
                     bgImg.SetActive(true);
                     MenuScreens[0].SetActive(true);
@@ -299,6 +304,7 @@ public class MainUIController : MonoBehaviour
 
         switch (Menu)
         {
+            case "MissionSelection":
             case "MainMenu":
                 DisablAllScreens();
                 DisableAllBadge();

@@ -79,5 +79,6 @@ public class StoreController : MonoBehaviour
         {
             SoundController.Instance.PlayButtonClick();
         }
+        UltimatePluginManager.Instance.isAnyRewardedVideoAvailable("FreeCash200");
 	}
 }

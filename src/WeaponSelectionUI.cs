@@ -49,6 +49,10 @@ public class WeaponSelectionUI : MonoBehaviour
 
     private void UpdateWeaponInPrice()
     {
+        for (int i = 0; i < WeaponPriceText.Length; i++)
+        {
+            WeaponPriceText[i].text = WeaponsStoreController.Instance.AllWeapons[i].Price.ToString();
+        }
     }
 
     /// <summary>
@@ -210,5 +214,6 @@ public class WeaponSelectionUI : MonoBehaviour
         {
             SoundController.Instance.PlayButtonClick();
         }
+        UltimateInAppPurchases.Instance.PurchaseProduct(sku);
     }
 }

@@ -69,7 +69,7 @@ public class WeaponsStoreController : MonoBehaviour
 
     public string GetEquipedWeapon()
     {
-        return PlayerPrefs.GetString("_Equiped");
+        return PlayerPrefs.GetString("_Equiped", "NON");
     }
 
     void SetInitialReference()

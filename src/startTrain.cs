@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class startTrain : MonoBehaviour
+{
+    public GameObject train;
+}
