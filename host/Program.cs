@@ -28,6 +28,7 @@ public static class Game
         if (prefsFile != null) PlayerPrefs.Load(prefsFile);
         Scenes.Register();
         Engine.LoadScene("Starter");
+        Frame();
     }
 
     /// <summary>Runs one command line in a frame of its own; see README.md.</summary>
@@ -35,6 +36,11 @@ public static class Game
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
+        if ((w[0] == "slide" || w[0] == "where") && Find(w[1]) == null)
+        {
+            Engine.Write("No object " + w[1]);
+            return;
+        }
         switch (w[0])
         {
             case "click":
@@ -50,18 +56,24 @@ public static class Game
                 Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 return;
             case "screen":
-                Engine.Frame(FrameSeconds);
+                Frame();
                 Engine.Write(Screen());
                 return;
             case "where":
-                Engine.Frame(FrameSeconds);
+                Frame();
                 Engine.Write(w[1] + " at " + Find(w[1]).transform.position + " rotation " + Find(w[1]).transform.rotation);
                 return;
             default:
                 Engine.Write("Unknown command: " + line);
                 return;
         }
-        Engine.Frame(FrameSeconds);
+        Frame();
+    }
+
+    /// <summary>A frame, and after a scene load the next one, in which the new scene starts.</summary>
+    public static void Frame()
+    {
+        while (Engine.Frame(FrameSeconds)) { }
     }
 
     public static void Wait(float seconds)
@@ -120,7 +132,7 @@ public static class Game
             text.Append(new string(' ', depth * 2)).Append(g.name);
             if (g.GetComponent<Text>() is Text t) text.Append(" \"" + t.text + "\"");
             if (g.GetComponent<Image>() is Image i && (i.sprite != null || i.fillAmount < 1))
-                text.Append(" [" + i.sprite?.name + FormattableString.Invariant($" fill {i.fillAmount:F2}") + "]");
+                text.Append(" [" + i.sprite?.name + (i.fillAmount < 1 ? FormattableString.Invariant($" fill {i.fillAmount:F2}") : "") + "]");
             if (g.GetComponent<Button>() is Button b) text.Append(b.interactable ? " (button)" : " (button, not interactable)");
             if (g.GetComponent<Slider>() is Slider s) text.Append(FormattableString.Invariant($" slider {s.value:F2}"));
             foreach (var a in g.GetComponents<AudioSource>())

@@ -86,7 +86,8 @@ namespace UnityEngine
             else Write("No scene named " + name + ": it is empty");
         }
 
-        internal static void Frame(float seconds)
+        /// <summary>Runs one frame; true when it ended by loading a scene.</summary>
+        internal static bool Frame(float seconds)
         {
             Time.frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
@@ -123,7 +124,9 @@ namespace UnityEngine
                 op.isDone = true;
                 op.progress = 1;
                 Flush();
+                return true;
             }
+            return false;
         }
 
         static bool Live(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
