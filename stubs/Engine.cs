@@ -204,7 +204,7 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name, false, source.transform is RectTransform) { tag = source.tag, layer = source.layer, activeSelf_ = source.activeSelf_ };
+            var copy = new GameObject(source.name, source.transform is RectTransform) { tag = source.tag, layer = source.layer, activeSelf_ = source.activeSelf_ };
             var t = copy.transform;
             (t.localPosition, t.localRotation, t.localScale) = (source.transform.localPosition, source.transform.localRotation, source.transform.localScale);
             map[source] = copy;

@@ -54,13 +54,14 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject(string name, params Type[] components) : this(name, false, components.Contains(typeof(RectTransform)))
+        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
             Enter();
             foreach (var type in components.Where(t => t != typeof(RectTransform))) AddComponent(type);
         }
 
-        internal GameObject(string name, bool unused, bool rect)
+        /// <summary>An object outside the scene, for Instantiate's copies.</summary>
+        internal GameObject(string name, bool rect)
         {
             this.name = name;
             transform = rect ? new RectTransform() : new Transform();

@@ -62,8 +62,8 @@ public class MenuTests : Play
         Assert.True(Shown("MainMenuScreen") && Shown("Background"));
 
         MissionManager.Instance.CurrentMenu = "MissionSelection";
-        Do("click MainUI OpenMenu StartGame", "click InGameUI Home");
-        Assert.True(Shown("MainMenuScreen"));
+        Do("click MainUI OpenMenu StartGame", "click InGameUI Home", "click MainUI OpenMenu WeaponStore", "click MainUI BackButtonPressed");
+        Assert.True(Shown("MainMenuScreen") && !Shown("ExitPanel"));
     }
 
     [Fact]

@@ -12,29 +12,30 @@ public class RuleTests : Play
     {
         ToMenu();
         var ads = UltimatePluginManager.Instance;
+        Do("click MainUI ShowChartboostAd");
         ads.ShowAds_Chartboost_Unity_Admob();
         ads.ShowAds_Unity_Chartboost_Admob();
         Advertisement.noFill = true;
         ads.ShowAds_Unity_Admob_Chartboost();
-        Assert.Equal(new[] { "Ad shown: Chartboost interstitial", "Ad shown: Unity video", "Ad shown: Chartboost interstitial" }, Engine.log.Where(l => l.StartsWith("Ad")));
+        Assert.Equal(new[] { "Ad shown: Chartboost interstitial", "Ad shown: Chartboost interstitial", "Ad shown: Unity video", "Ad shown: Chartboost interstitial" }, Engine.log.Where(l => l.StartsWith("Ad")));
         Advertisement.noFill = false;
 
         Do("click MainUI OpenMenu ExitSettings");
-        Assert.Equal(3, Count("Ad shown"));
+        Assert.Equal(4, Count("Ad shown"));
         PlayerPrefs.SetInt("BasicMission_UnlockedLevels", 1);
         Do("click MainUI OpenMenu ExitSettings", "click MainUI OpenMenu StartGame", "click PauseMenu pauseBtnClick", "click PausePanel closePauseBtnClick");
-        Assert.Equal(4, Count("Ad shown"));
-        Do("wait 14.8", "click PauseMenu pauseBtnClick", "click PausePanel closePauseBtnClick");
-        Assert.Equal(4, Count("Ad shown"));
-        Do("wait 0.3", "click PauseMenu pauseBtnClick");
         Assert.Equal(5, Count("Ad shown"));
+        Do("wait 14.8", "click PauseMenu pauseBtnClick", "click PausePanel closePauseBtnClick");
+        Assert.Equal(5, Count("Ad shown"));
+        Do("wait 0.3", "click PauseMenu pauseBtnClick");
+        Assert.Equal(6, Count("Ad shown"));
 
         PlayerPrefs.SetString("remove_ads", "true");
         Do("wait 16", "click PausePanel closePauseBtnClick", "wait 16", "click PauseMenu pauseBtnClick", "enter Water", "wait 1");
         ads.ShowUnityAd();
         ads.ShowChartboostAds();
         ads.ShowAds_Unity_Admob_Chartboost();
-        Assert.Equal(5, Count("Ad shown"));
+        Assert.Equal(6, Count("Ad shown"));
     }
 
     [Fact]
