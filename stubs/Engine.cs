@@ -66,7 +66,7 @@ namespace UnityEngine
             building--;
             var made = built.ToList();
             built.Clear();
-            foreach (var g in made.Where(g => g.activeInHierarchy)) Awaken(g);
+            foreach (var m in made.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>())) Wake(m);
         }
 
         /// <summary>Keeps a built object out of the scene, for Resources.Load and Instantiate.</summary>
@@ -109,7 +109,7 @@ namespace UnityEngine
             }
             foreach (var c in coroutines.ToList())
             {
-                if (!c.done && !Live(c.owner)) c.done = true;
+                if (!c.done && !(c.owner && c.owner.gameObject.activeInHierarchy)) c.done = true;
                 if (!c.done && c.Ready) c.Step();
             }
             coroutines.RemoveAll(c => c.done);
