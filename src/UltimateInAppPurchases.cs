@@ -71,13 +71,15 @@ public class UltimateInAppPurchases : MonoBehaviour
 		}
 
 		// UpdateRefIfPurchased of the menu also refreshes the coin text.
-		if (FindObjectOfType<MainUIController>())
+		MainUIController mainUI = FindObjectOfType<MainUIController>();
+		if (mainUI)
 		{
-			FindObjectOfType<MainUIController>().UpdateRefIfPurchased();
+			mainUI.UpdateRefIfPurchased();
 		}
-		if (FindObjectOfType<GamePlayScript>())
+		GamePlayScript gamePlay = FindObjectOfType<GamePlayScript>();
+		if (gamePlay)
 		{
-			FindObjectOfType<GamePlayScript>().UpdateRefIfPurchased();
+			gamePlay.UpdateRefIfPurchased();
 		}
 	}
 }

@@ -473,7 +473,7 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) => Engine.assets.TryGetValue(path, out var o) ? o : null;
-        public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
+        public static Object Load(string path, Type systemTypeInstance) => Load(path) is Object o && systemTypeInstance.IsInstanceOfType(o) ? o : null;
         public static void UnloadUnusedAssets() { }
     }
 
