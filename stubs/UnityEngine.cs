@@ -76,7 +76,6 @@ namespace UnityEngine
             if (Engine.building > 0) Engine.built.Add(this);
         }
 
-        public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && (transform.parent is null ? inScene : transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -226,12 +225,12 @@ namespace UnityEngine
     /// <summary>An axis-aligned box around its object's position, for rays; triggers are touched by the host.</summary>
     public class Collider : Component
     {
-        public Vector3 center, size = Vector3.one;
+        public Vector3 size = Vector3.one;
 
         internal bool Hit(Vector3 origin, Vector3 direction, out float distance)
         {
             float near = 0, far = float.MaxValue;
-            var min = transform.position + center - size * 0.5f;
+            var min = transform.position - size * 0.5f;
             var max = min + size;
             distance = 0;
             for (int i = 0; i < 3; i++)
