@@ -98,6 +98,8 @@ public static class Game
             Engine.Write("Tap refused: " + objectName + " is not interactable");
         else if (method == "SetActive")
             target.SetActive(bool.Parse(arg));
+        else if (!target.activeInHierarchy)
+            Engine.Write("Tap refused: " + objectName + " is not shown");
         else
         {
             for (var t = target.transform; t != null; t = t.parent)

@@ -109,13 +109,14 @@ public static class Scenes
         main.TotalCoins = Label("TotalCoins", main);
         main.LoadingPanle = Make("LoadingPanel", main, false);
         main.LoadingBar = Picture("LoadingBar", main.LoadingPanle.transform);
-        main.secondMissionBtn = Tap("SecondMissionBtn", main);
+        main.secondMissionBtn = Tap("SecondMissionBtn", main.MenuScreens[0].transform);
         main.DisableRemoveAdsButton = Tap("RemoveAdsBtn", main);
         main.DisableUnlockAllLvlBtn = Tap("UnlockAllLevelsBtn", main);
         main.DisableUnlockAllVehiclesBtn = Tap("UnlockAllVehiclesBtn", main);
         main.PopUp = main.PopUp2 = popUp;
 
-        main.ref_SelectionUI = Make("LevelSelection", main.MenuScreens[2].transform).AddComponent<MissionSelectionUI>();
+        // Level selection sits on its badge, which the cash store (sharing LevelScreen) leaves hidden.
+        main.ref_SelectionUI = Make("LevelSelection", main.MenusBadge[2].transform).AddComponent<MissionSelectionUI>();
         main.ref_SelectionUI.LevelButtons = Enumerable.Range(1, 5).Select(n => Tap("Level" + n + "Btn", main.ref_SelectionUI).GetComponent<Button>()).ToArray();
 
         main.ref_WeaponUIController = Make("WeaponUI", main.MenuScreens[3].transform).AddComponent<WeaponUIController>();
@@ -207,8 +208,12 @@ public static class Scenes
         ground.transfromPosForRayCast = new[] { Make("Probe", car.transform).transform };
         ground.transfromPosForRayCast[0].localPosition = new Vector3(0, -0.3f, 0);
 
-        // The nitro button sits on the car, whose VehicleNitro its tap calls; the others on GamePlay.
-        play.gameBtns = Enumerable.Range(0, 12).Select(n => Tap("GameBtn" + n, n == 11 ? car.transform : play)).ToArray();
+        var controls = Make("Controls").AddComponent<switchControls>();
+        (controls.btns, controls.steering, controls.controls, controls.playScriptObj) = (Make("ButtonControls", controls), Make("SteeringControls", controls), 2, play);
+        // The nitro button sits on the car, whose VehicleNitro its tap calls; the arrows (3, 4) and the
+        // wheel (10) in their control sets; the others on GamePlay.
+        Component Holder(int n) => n == 11 ? car.transform : n == 3 || n == 4 ? controls.btns.transform : n == 10 ? controls.steering.transform : play;
+        play.gameBtns = Enumerable.Range(0, 12).Select(n => Tap("GameBtn" + n, Holder(n))).ToArray();
         play.cars = new[] { car };
         play.vehicleManagerObj = manager;
         play.timeText = Label("TimeText", play);
@@ -228,8 +233,6 @@ public static class Scenes
         Make("Input").AddComponent<VehicleStandardInput>().target = car;
         var aim = Make("AimDialog").AddComponent<AimDialog>();
         (aim.aimDialog, aim.playScriptObj) = (Make("AimPanel", aim, false), play);
-        var controls = Make("Controls").AddComponent<switchControls>();
-        (controls.btns, controls.steering, controls.controls, controls.playScriptObj) = (Make("ButtonControls", controls), Make("SteeringControls", controls), 2, play);
         var pause = Make("PauseMenu").AddComponent<PauseMenuScript>();
         play.pausePanel = pause.pausePanel = Make("PausePanel", pause, false);
         (pause.LoadingPanle, pause.LoadingBar) = (play.LoadingPanle, play.LoadingBar);

@@ -64,6 +64,7 @@ public class GamePlayScript : MonoBehaviour
         // "Level16".
         levelNo = Mathf.Clamp(levelNo, 0, 15);
         GameObject TrackPrefab = Instantiate(Resources.Load("Level" + (levelNo + 1), typeof(GameObject))) as GameObject;
+        UpdateRefIfPurchased();
 
 
         if (UltimateAnalytics.Instance)

@@ -109,6 +109,8 @@ public class MainUIController : MonoBehaviour
         {
             SoundController.Instance.PlayMainMenuMusic();
         }
+        Music.sprite = onOffSprite[SoundManager.isMusicOn() ? 0 : 1];
+        Sound.sprite = onOffSprite[SoundManager.isSoundOn() ? 2 : 3];
         // Reopens whatever menu the game scene chose before coming back, such as LevelSelection
         // after a win.
         OpenMenu(MissionManager.Instance.CurrentMenu);
@@ -313,6 +315,7 @@ public class MainUIController : MonoBehaviour
                 LastVisitScreens.Clear();
                 LastVisitScreens.Add(Menu);
                 
+                bgImg.SetActive(true);
                 MenuScreens[0].SetActive(true);
                 MenusBadge[0].SetActive(true);
                 break;

@@ -22,6 +22,8 @@ public class MissionManager : MonoBehaviour
     public string CurrentMenu = "MainMenu";
     [HideInInspector]
     public int SelectedLevel;
+    // The level SetNextLevel moved on from: the one just won, whose reward GetReward gives.
+    int wonLevel;
 
     private static bool isCreated = false;
     public static MissionManager _instance = null;
@@ -98,6 +100,7 @@ public class MissionManager : MonoBehaviour
     {
         string missionName = GetSelectedMission();
         int lastLevel = GetMission(missionName).Reward.Length - 1;
+        wonLevel = SelectedLevel;
 
         if (SelectedLevel == GetunLockedLevels(missionName) && SelectedLevel < lastLevel)
         {
@@ -121,7 +124,7 @@ public class MissionManager : MonoBehaviour
 
     public int GetReward()
     {
-        return GetReward(GetSelectedMission(), SelectedLevel);
+        return GetReward(GetSelectedMission(), wonLevel);
     }
 
     public string GetSceneName()

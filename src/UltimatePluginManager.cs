@@ -218,6 +218,8 @@ public class UltimatePluginManager : MonoBehaviour {
 		else if (reward.Equals ("FreeCash200")) {
 			StoreManager.Instance.addCoins (200);
 			ref_MainUIController.updateTotalCoinsText();
+			if (FindObjectOfType<StoreController> ())
+				FindObjectOfType<StoreController> ().UpdateUI ();
 
 			GameObject sSpwn = Instantiate (ref_MainUIController.PopUp2);
 			sSpwn.transform.SetParent (ref_MainUIController.transform, false);

@@ -88,14 +88,14 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
+        /// <summary>This object whatever its active state, then its active children.</summary>
         public T GetComponentInChildren<T>()
         {
-            if (!activeInHierarchy) return default;
             var own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in transform)
             {
-                var found = child.gameObject.GetComponentInChildren<T>();
+                var found = child.gameObject.activeInHierarchy ? child.gameObject.GetComponentInChildren<T>() : default;
                 if (found != null) return found;
             }
             return default;

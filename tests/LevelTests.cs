@@ -15,7 +15,7 @@ public class LevelTests : Play
         ToLevel(2);
         Assert.True(Shown("Level3(Clone)") && Shown("AimPanel") && !Shown("GameBtn10"));
         Do("click AimPanel okBtnClick");
-        Assert.True(Shown("GameBtn10") && Shown("GameBtn11") && !Shown("AimPanel"));
+        Assert.True(Shown("GameBtn3") && !Shown("GameBtn10") && Shown("GameBtn11") && !Shown("AimPanel"));
         Do("wait 1");
         Assert.Equal("0 : 58", Text("TimeText"));
         Do("wait 59.1");
@@ -31,7 +31,7 @@ public class LevelTests : Play
     {
         ToLevel();
         Do("enter CheckPoint");
-        Assert.False(Shown("CheckPoint"));
+        Assert.False(Shown("CheckPoint") || Logged("Error"));
         Assert.Equal(20, Script<CheckPointPosRot>("Car").lastCheckPointPosition.z);
         Do("enter JumpRamp");
         Assert.Equal(VehicleCameraController.Mode.jump, Script<VehicleCameraController>("Camera").mode);
@@ -44,10 +44,12 @@ public class LevelTests : Play
 
         Do("enter Finish", "wait 1.1");
         Assert.Equal(1, MissionManager.Instance.GetunLockedLevels("BasicMission"));
-        Assert.Equal((300, "200"), (Coins, Text("RewardText")));
+        Assert.Equal((200, "100"), (Coins, Text("RewardText")));
         Assert.True(Shown("CompleteDialog"));
         Assert.True(Logged("Ad shown: Unity video"));
         Assert.Equal(0, Time.timeScale);
+        Do("click CompleteDialog NextButtonClicked", "enter Finish", "wait 1.1");
+        Assert.Equal((400, "200"), (Coins, Text("RewardText")));
     }
 
     [Fact]
@@ -124,8 +126,10 @@ public class LevelTests : Play
         ToLevel();
         Do("click AimPanel okBtnClick", "click Controls next");
         Assert.True(!Shown("GameBtn3") && !Shown("GameBtn4") && Shown("GameBtn10") && Shown("SteeringControls"));
-        Do("click GamePlay restartButtonClicked");
-        Assert.True(!Shown("GameBtn3") && Shown("GameBtn10") && !Shown("ButtonControls"));
+        Do("click GamePlay restartButtonClicked", "click AimPanel okBtnClick");
+        Assert.True(!Shown("GameBtn3") && !Shown("GameBtn4") && Shown("GameBtn10") && !Shown("ButtonControls"));
+        Do("enter Finish", "wait 1.1", "click CompleteDialog NextButtonClicked", "click AimPanel okBtnClick");
+        Assert.True(Shown("Level2(Clone)") && !Shown("GameBtn3") && Shown("GameBtn10"));
         Do("click Controls next");
         Assert.True(Shown("GameBtn3") && !Shown("GameBtn10"));
     }

@@ -47,6 +47,8 @@ public class MenuTests : Play
         Assert.False(Shown("ExitPanel"));
         Do("click MainUI OpenMenu QuitGamePanel", "click MainUI YesBtnPressed");
         Assert.True(Engine.quit);
+        Do("click MainUI OpenMenu WeaponStore", "click MainUI OpenMenu MainMenu");
+        Assert.True(Shown("MainMenuScreen") && Shown("Background"));
         Do("click MainUI OpenMenu StartGame");
         Assert.Equal("GamePlay", Scene);
     }
@@ -77,6 +79,13 @@ public class MenuTests : Play
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("music"), PlayerPrefs.GetInt("sound")));
         Assert.False(source.isPlaying);
 
+        var file = Path.GetTempFileName();
+        PlayerPrefs.Save(file);
+        Game.Start(file);
+        source = Game.Find("SoundController").GetComponent<AudioSource>();
+        Do("click MainUI OpenMenu Settings");
+        Assert.Equal("MusicOff", Picture("Music").sprite.name);
+        Assert.Equal("SoundOff", Picture("Sound").sprite.name);
         Do("click Music MusicClicked", "click Sound SoundClicked", "click MainUI ButtonClickMusic");
         Assert.Equal("MusicOn", Picture("Music").sprite.name);
         Assert.Equal("SoundOn", Picture("Sound").sprite.name);
@@ -89,9 +98,12 @@ public class MenuTests : Play
     public void Missions_SecondGatedUntilAWin_LockedLevelsRefuse_LevelStartsWithLoadingBar()
     {
         ToMenu();
+        Do("click Level1Btn SelectLevel 0");
+        Assert.True(Logged("Tap refused: Level1Btn is not shown"));
         Assert.False(Interactable("SecondMissionBtn"));
         Do("click SecondMissionBtn SelectAndLoadAdvancedMission", "click MainUI SelectAndLoadBasicMission");
         Assert.True(Logged("Tap refused: SecondMissionBtn is not interactable"));
+        Assert.False(Shown("SecondMissionBtn"));
         Assert.Equal("BasicMission", MissionManager.Instance.GetSelectedMission());
         Assert.True(Interactable("Level1Btn"));
         Assert.False(Interactable("Level2Btn"));
@@ -133,7 +145,7 @@ public class MenuTests : Play
     {
         ToMenu();
         Do("click MainUI ShowChartboostRewarded", "click MainUI ShowUnityRewardedVideo", "click CashStore SetActive true", "click CashStore watchVideoClicked");
-        Assert.Equal(700, Coins);
+        Assert.Equal((700, "700"), (Coins, Text("StoreCoins")));
         Assert.Equal(3, Count("Analytics: RewardedVideoComplete"));
     }
 
@@ -142,8 +154,8 @@ public class MenuTests : Play
     {
         ToMenu();
         AppStore.paid = true;
-        Do("click RemoveAdsBtn RemoveAds", "click UnlockAllLevelsBtn UnlockAllLevelsInApp", "click UnlockAllVehiclesBtn UnlockAllVehiclesInApp");
-        Assert.False(Shown("RemoveAdsBtn") || Shown("UnlockAllLevelsBtn") || Shown("UnlockAllVehiclesBtn"));
+        Do("click RemoveAdsBtn RemoveAds", "click UnlockAllLevelsBtn UnlockAllLevelsInApp");
+        Assert.False(Shown("RemoveAdsBtn") || Shown("UnlockAllLevelsBtn"));
         Assert.Equal("true", PlayerPrefs.GetString("remove_ads"));
         Assert.Equal(4, MissionManager.Instance.GetunLockedLevels("BasicMission"));
 
@@ -151,9 +163,13 @@ public class MenuTests : Play
         Assert.True(Shown("Weapon3Equipped"));
         Assert.Equal(100, Coins);
 
-        Do("click MainUI OpenMenu StartGame", "click UnlockAllLevelsBtn UnlockAllLevelsInApp");
+        Do("click MainUI OpenMenu StartGame");
         Assert.False(Interactable("UnlockAllLevelsBtn"));
-        Assert.False(Game.Find("UnlockAllLevelsBtn").GetComponent<Animator>().enabled);
+        Do("click UnlockAllVehiclesBtn UnlockAllVehiclesInApp");
+        Assert.False(Interactable("UnlockAllVehiclesBtn"));
+        Assert.False(Game.Find("UnlockAllVehiclesBtn").GetComponent<Animator>().enabled);
+        Do("click GamePlay HomeButtonClicked");
+        Assert.False(Shown("UnlockAllVehiclesBtn"));
     }
 
     [Fact]
@@ -200,8 +216,9 @@ public class MenuTests : Play
     public void CashStore_ShowsCoins_PanelsAndExits_Back()
     {
         ToMenu();
-        Do("click CashStore SetActive true");
+        Do("click MainUI OpenMenu CashStore", "click CashStore SetActive true");
         Assert.Equal("100", Text("StoreCoins"));
+        Assert.False(Shown("Level1Btn"));
         Do("click CashStore notEnoughCoins");
         Assert.True(Shown("NotEnoughCoins"));
         Do("click CashStore notEnoughCoinsExit");

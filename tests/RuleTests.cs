@@ -77,8 +77,8 @@ public class RuleTests : Play
         var file = Path.GetTempFileName();
         PlayerPrefs.Save(file);
         Game.Start(file);
-        Assert.Equal((300, 1), (Coins, MissionManager.Instance.GetunLockedLevels("BasicMission")));
-        Assert.Equal("300", Text("TotalCoins"));
+        Assert.Equal((200, 1), (Coins, MissionManager.Instance.GetunLockedLevels("BasicMission")));
+        Assert.Equal("200", Text("TotalCoins"));
     }
 
     [Fact]
