@@ -105,7 +105,6 @@ public static class Scenes
         main.onOffSprite = new[] { "MusicOn", "MusicOff", "SoundOn", "SoundOff" }.Select(n => new Sprite { name = n }).ToArray();
         main.Music = Picture("Music", main.SoundSettingPanel.transform);
         main.Sound = Picture("Sound", main.SoundSettingPanel.transform);
-        (main.Music.sprite, main.Sound.sprite) = (main.onOffSprite[0], main.onOffSprite[2]);
         main.TotalCoins = Label("TotalCoins", main);
         main.LoadingPanle = Make("LoadingPanel", main, false);
         main.LoadingBar = Picture("LoadingBar", main.LoadingPanle.transform);
