@@ -105,7 +105,7 @@ public class MainUIController : MonoBehaviour
 
     void Start()
     {
-        if (SoundManager.isSoundOn() && SoundController.Instance != null)
+        if (SoundController.Instance != null)
         {
             SoundController.Instance.PlayMainMenuMusic();
         }

@@ -86,7 +86,9 @@ public class MenuTests : Play
         Do("click MainUI OpenMenu Settings");
         Assert.Equal("MusicOff", Picture("Music").sprite.name);
         Assert.Equal("SoundOff", Picture("Sound").sprite.name);
-        Do("click Music MusicClicked", "click Sound SoundClicked", "click MainUI ButtonClickMusic");
+        Do("click Music MusicClicked", "click MainUI OpenMenu StartGame", "click GamePlay HomeButtonClicked");
+        Assert.Equal("mainMenuBg", source.clip.name);
+        Do("click MainUI OpenMenu Settings", "click Sound SoundClicked", "click MainUI ButtonClickMusic");
         Assert.Equal("MusicOn", Picture("Music").sprite.name);
         Assert.Equal("SoundOn", Picture("Sound").sprite.name);
         Assert.True(source.playing);
