@@ -121,7 +121,7 @@ public class GamePlayScript : MonoBehaviour
             if (gameBtns[11].GetComponent<Image>().fillAmount <= 0.01f)
             {
                 cars[index].GetComponent<VehicleNitro>().nitroParticles.SetActive(false);
-                if (SoundManager.isSoundOn() && SoundController.Instance != null)
+                if (SoundController.Instance != null)
                 {
                     SoundController.Instance.stopNitroSound();
                 }

@@ -270,6 +270,7 @@ public class MainUIController : MonoBehaviour
                     MenusBadge[0].SetActive(true);
                     break;
                 case "LevelSelection":
+                    bgImg.SetActive(true);
                     ref_SelectionUI.UpdateCurrentMissionUI(MissionManager.Instance.GetSelectedMission());
                     MenuScreens[2].SetActive(true);
                     MenusBadge[2].SetActive(true);
@@ -336,6 +337,7 @@ public class MainUIController : MonoBehaviour
                 LastVisitScreens.Add(Menu);
                 LastMenu = Menu;
 
+                bgImg.SetActive(true);
                 ref_SelectionUI.UpdateCurrentMissionUI(MissionManager.Instance.GetSelectedMission());
                 MenuScreens[2].SetActive(true);
                 MenusBadge[2].SetActive(true);

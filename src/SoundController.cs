@@ -151,14 +151,11 @@ public class SoundController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only stops while sound is on; switching sound off mid-loop leaves the nitro clip playing.
+    /// Stops the nitro source even when sound is off, ending a clip started while it was on.
     /// </summary>
     public void stopNitroSound()
     {
-        if (SoundManager.isSoundOn())
-        {
-            nitroSource.Stop();
-        }
+        nitroSource.Stop();
     }
 
     public void PlayHitSound()

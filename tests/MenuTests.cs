@@ -30,7 +30,7 @@ public class MenuTests : Play
         Do("click MainUI OpenMenu WeaponStore");
         Assert.True(Shown("WeaponStoreScreen") && Shown("WeaponBadge") && !Shown("Background") && !Shown("MainMenuScreen"));
         Do("click MainUI OpenMenu LevelSelection", "click MainUI OpenMenu CashStore", "click MainUI OpenMenu Settings");
-        Assert.True(Shown("LevelScreen") && Shown("SoundSettingPanel"));
+        Assert.True(Shown("LevelScreen") && Shown("Background") && Shown("SoundSettingPanel"));
         Do("click MainUI OpenMenu ExitSettings", "click MainUI OpenMenu RateUs", "click MainUI OpenMenu MoreGames", "click MainUI PrivacyPolicyURL");
         Assert.False(Shown("SoundSettingPanel"));
         Assert.True(Logged("OpenURL https://play.google.com/store/apps/details?id=com.example.stuntcar"));
@@ -49,6 +49,8 @@ public class MenuTests : Play
         Assert.True(Engine.quit);
         Do("click MainUI OpenMenu WeaponStore", "click MainUI OpenMenu MainMenu");
         Assert.True(Shown("MainMenuScreen") && Shown("Background"));
+        Do("click MainUI OpenMenu LevelSelection", "click MainUI OpenMenu WeaponStore", "click MainUI BackButtonPressed");
+        Assert.True(Shown("LevelSelection") && Shown("Background"));
         Do("click MainUI OpenMenu StartGame");
         Assert.Equal("GamePlay", Scene);
     }
