@@ -207,7 +207,7 @@ public class BaseUI : MonoBehaviour
             popup.GetComponent<GenericPopUp>().SetPopUp("VIDEO NOT AVAILABLE", "VIDEO ADS ARE NOT AVAILABLE PLEASE CHECK YOUR INTERNET CONNECTION OR TRY LATER", "CLOSE", "OK", true);
         }
     }
-    public void OnRewardVideoSecuess()
+    public void OnRewardVideoSuccess()
     {
         print("On Reward Succes is Called");
         if (rewardVideoButton) {

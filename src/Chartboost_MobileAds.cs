@@ -33,12 +33,12 @@ public class Chartboost_MobileAds : MonoBehaviour
 		}
 	}
 
-	public bool HasChartboostInterstial()
+	public bool HasChartboostInterstitial()
 	{
 		return Chartboost.hasInterstitial ();
 	}
 
-	public void ShowChartboostInsterial()
+	public void ShowChartboostInterstitial()
 	{
 		if (PlayerPrefs.GetString ("remove_ads").Equals ("true"))
 			return ;

@@ -52,7 +52,7 @@ public class GenericPopUp : MonoBehaviour
                 else {
                     // The pop-up stays open so the player sees the retry message.
                     MsgText.text = "VIDEO ADS ARE NOT CURRENTLY AVAILABLE TRY LATER";
-                    UltimateAnalytics.Instance.LodRewardedVideoFailedEvent("FreeCash200");
+                    UltimateAnalytics.Instance.LogRewardedVideoFailedEvent("FreeCash200");
                 }
                 break;
             case "OK":

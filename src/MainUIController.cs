@@ -238,7 +238,7 @@ public class MainUIController : MonoBehaviour
             item.SetActive(false);
         }
     }
-    private void DisablAllScreens()
+    private void DisableAllScreens()
     {
         
         foreach (GameObject item in MenuScreens)
@@ -258,7 +258,7 @@ public class MainUIController : MonoBehaviour
 
             // Cleared so the next OpenMenu call for any screen, even the same one, is not skipped.
             LastMenu = string.Empty;
-            DisablAllScreens();
+            DisableAllScreens();
             DisableAllBadge();
             ButtonClickMusic();//just a sound clip
             switch (LastScreenVisited)
@@ -309,7 +309,7 @@ public class MainUIController : MonoBehaviour
         {
             case "MissionSelection":
             case "MainMenu":
-                DisablAllScreens();
+                DisableAllScreens();
                 DisableAllBadge();
 
                 LastMenu = Menu;
@@ -322,7 +322,7 @@ public class MainUIController : MonoBehaviour
                 break;
 
             case "LevelSelection":
-                DisablAllScreens();
+                DisableAllScreens();
                 DisableAllBadge();
 
                 // Reaching level selection with an empty history builds a back path through the
@@ -343,7 +343,7 @@ public class MainUIController : MonoBehaviour
                 MenusBadge[2].SetActive(true);
                 break;
             case "CashStore":
-                DisablAllScreens();
+                DisableAllScreens();
 
                 LastMenu = Menu;
                 LastVisitScreens.Add(Menu);
@@ -352,7 +352,7 @@ public class MainUIController : MonoBehaviour
                 break;
             case "WeaponStore":
                 bgImg.SetActive(false);
-                DisablAllScreens();
+                DisableAllScreens();
                 DisableAllBadge();
 
                 LastMenu = Menu;

@@ -23,7 +23,7 @@ public class StoreManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        defualtCoins();
+        defaultCoins();
 
         if (!isCreated)
         {
@@ -41,7 +41,7 @@ public class StoreManager : MonoBehaviour
         }
     }
 
-    void defualtCoins()
+    void defaultCoins()
     {
         // First launch only: starts the player with 100 coins and 0 XP.
         if (!PlayerPrefs.HasKey("SetInitialCurrency"))

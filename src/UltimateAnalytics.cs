@@ -49,7 +49,7 @@ public class UltimateAnalytics : MonoBehaviour
 		Analytics.CustomEvent("MissionFailed", new Dictionary<string, object> { { "Mission", MissionManager.Instance.GetSelectedMission() }, { "Level", level } });
 	}
 
-	public void LodRewardedVideoFailedEvent(string reward)
+	public void LogRewardedVideoFailedEvent(string reward)
 	{
 		Analytics.CustomEvent("RewardedVideoFailed", new Dictionary<string, object> { { "Reward", reward } });
 	}

@@ -63,7 +63,7 @@ public class UltimateInAppPurchases : MonoBehaviour
 			case "unlock_all":
 				WeaponsStoreController.Instance.UnlockAllWeapons();
 				PlayerPrefs.SetString("unlockedAll", "true");
-				FindObjectOfType<WeaponSelectionUI>().SetUnlockAllRefernces();
+				FindObjectOfType<WeaponSelectionUI>().SetUnlockAllReferences();
 				break;
 			default:
 				FindObjectOfType<WeaponSelectionUI>().UpdateWeaponStatusAfterInApp(productId);

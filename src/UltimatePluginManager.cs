@@ -97,7 +97,7 @@ public class UltimatePluginManager : MonoBehaviour {
 		if (PlayerPrefs.GetString ("remove_ads").Equals ("true"))
 			return;
 
-		Chartboost_MobileAds.Instance.ShowChartboostInsterial ();
+		Chartboost_MobileAds.Instance.ShowChartboostInterstitial ();
 	}
 
 	public void ShowAds_Unity_Admob_Chartboost()
@@ -109,7 +109,7 @@ public class UltimatePluginManager : MonoBehaviour {
 		{
 			ShowUnityAd();
 		}
-		else if(Chartboost_MobileAds.Instance.HasChartboostInterstial())
+		else if(Chartboost_MobileAds.Instance.HasChartboostInterstitial())
 		{
 			ShowChartboostAds ();
 		}
@@ -122,7 +122,7 @@ public class UltimatePluginManager : MonoBehaviour {
 		
 		if (Unity_MobileAds.Instance.isUnityAdLoaded ()) {
 			ShowUnityAd ();
-		} else if (Chartboost_MobileAds.Instance.HasChartboostInterstial ()) {
+		} else if (Chartboost_MobileAds.Instance.HasChartboostInterstitial ()) {
 			ShowChartboostAds ();
 		} 
 	}
@@ -132,7 +132,7 @@ public class UltimatePluginManager : MonoBehaviour {
 		if (PlayerPrefs.GetString ("remove_ads").Equals ("true"))
 			return ;
 
-		if (Chartboost_MobileAds.Instance.HasChartboostInterstial()) {
+		if (Chartboost_MobileAds.Instance.HasChartboostInterstitial()) {
 			ShowChartboostAds ();
 		} else if (Unity_MobileAds.Instance.isUnityAdLoaded ()) {
 			ShowUnityAd ();
@@ -181,7 +181,7 @@ public class UltimatePluginManager : MonoBehaviour {
 			return ;
 
 		if(disableSomeAds== false)
-			if (Chartboost_MobileAds.Instance.HasChartboostInterstial ()) 
+			if (Chartboost_MobileAds.Instance.HasChartboostInterstitial ()) 
 		{
 			CallToDisableInvokeFun (15f);
 			ShowChartboostAds ();
@@ -209,11 +209,11 @@ public class UltimatePluginManager : MonoBehaviour {
 		// grants nothing.
 		if (reward.Equals ("WatchVideoForDoubleReward")) {
 			if (FindObjectOfType<BaseUI>())
-				FindObjectOfType<BaseUI> ().OnRewardVideoSecuess ();
+				FindObjectOfType<BaseUI> ().OnRewardVideoSuccess ();
 		} else if (reward.Equals ("UnlockLevelWithVideo")) {
 			MissionManager.Instance.SetNextLevel ();
 			if (FindObjectOfType<BaseUI> ())
-				FindObjectOfType<BaseUI> ().OnRewardVideoSecuess ();
+				FindObjectOfType<BaseUI> ().OnRewardVideoSuccess ();
 		}		
 		else if (reward.Equals ("FreeCash200")) {
 			StoreManager.Instance.addCoins (200);

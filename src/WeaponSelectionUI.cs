@@ -136,11 +136,11 @@ public class WeaponSelectionUI : MonoBehaviour
         ref_MainUIController.updateTotalCoinsText();
 
         // The popup confirms only the grenades; coins were already taken by the caller.
-        OpenCongstPopUp("GRENADES HAVE BEEN SUCCESSFULLY ADDED INTO YOUR INVENTORY.");
+        OpenCongratsPopUp("GRENADES HAVE BEEN SUCCESSFULLY ADDED INTO YOUR INVENTORY.");
 
     }
 
-    public void SetUnlockAllRefernces()
+    public void SetUnlockAllReferences()
     {
         checkWeaponStatus();
 
@@ -149,10 +149,10 @@ public class WeaponSelectionUI : MonoBehaviour
             obj.SetActive(false);
         }
 
-        OpenCongstPopUp("UNLOCK ALL IS SUCCESSFULLY PURCHASED.");
+        OpenCongratsPopUp("UNLOCK ALL IS SUCCESSFULLY PURCHASED.");
     }
 
-    void OpenCongstPopUp(string msg)
+    void OpenCongratsPopUp(string msg)
     {
         // The popup is parented to the main UI with worldPositionStays false so it keeps its own
         // layout.
