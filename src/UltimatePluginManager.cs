@@ -143,7 +143,7 @@ public class UltimatePluginManager : MonoBehaviour {
 	public  int levelFailedAdAfter2= 0;
 
 	bool disableSomeAds=false;
-	void DisableAdsForWhile()
+	void EnableSomeAds()
 	{
 		disableSomeAds= false;
 	}
@@ -151,11 +151,11 @@ public class UltimatePluginManager : MonoBehaviour {
 	/// The earlier pending reset is cancelled first, so a second ad restarts the full quiet period.
 	/// The pause and setting menus share this one flag, so an ad in either menu blocks the other.
 	/// </summary>
-	void CallToDisableInvokeFun(float delayT = 10)
+	void DisableSomeAdsFor(float delay = 10)
 	{
 		disableSomeAds = true;
-		CancelInvoke ("DisableAdsForWhile");
-		Invoke ("DisableAdsForWhile", delayT);
+		CancelInvoke ("EnableSomeAds");
+		Invoke ("EnableSomeAds", delay);
 	}
 
 	public void ShowPauseMenuAd()
@@ -165,7 +165,7 @@ public class UltimatePluginManager : MonoBehaviour {
 		if(disableSomeAds== false)
 			if (Unity_MobileAds.Instance.isUnityAdLoaded ()) 
 		{
-			CallToDisableInvokeFun (15f);
+			DisableSomeAdsFor (15f);
 			ShowUnityAd ();
 		}
 	}
@@ -175,15 +175,15 @@ public class UltimatePluginManager : MonoBehaviour {
 		if (PlayerPrefs.GetString ("remove_ads").Equals ("true"))
 			return ;
 
-		int cLevel = MissionManager.Instance.GetunLockedLevels (MissionManager.Instance.GetSelectedMission ()); 
+		int unlockedLevel = MissionManager.Instance.GetunLockedLevels (MissionManager.Instance.GetSelectedMission ()); 
 		// No setting-menu ad appears until at least one level of the selected mission is unlocked.
-		if (cLevel < 1) 		//dont show ad if no level played, [Level 1 bypass]
+		if (unlockedLevel < 1) 		//dont show ad if no level played, [Level 1 bypass]
 			return ;
 
 		if(disableSomeAds== false)
 			if (Chartboost_MobileAds.Instance.HasChartboostInterstitial ()) 
 		{
-			CallToDisableInvokeFun (15f);
+			DisableSomeAdsFor (15f);
 			ShowChartboostAds ();
 		}
 	}
@@ -221,9 +221,9 @@ public class UltimatePluginManager : MonoBehaviour {
 			if (FindObjectOfType<StoreController> ())
 				FindObjectOfType<StoreController> ().UpdateUI ();
 
-			GameObject sSpwn = Instantiate (ref_MainUIController.PopUp2);
-			sSpwn.transform.SetParent (ref_MainUIController.transform, false);
-			sSpwn.GetComponent<GenericPopUp> ().SetPopUp ("REWARDED VIDEO COMPLETE", "CONGRATULATIONS YOU HAVE BEEN REWARDED WITH 200 CASH", "OK", "OK", false);
+			GameObject popup = Instantiate (ref_MainUIController.PopUp2);
+			popup.transform.SetParent (ref_MainUIController.transform, false);
+			popup.GetComponent<GenericPopUp> ().SetPopUp ("REWARDED VIDEO COMPLETE", "CONGRATULATIONS YOU HAVE BEEN REWARDED WITH 200 CASH", "OK", "OK", false);
 		}
 
 		else if (reward.Equals ("Grenade")) {
