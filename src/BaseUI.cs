@@ -138,10 +138,9 @@ public class BaseUI : MonoBehaviour
         tempNum = 0;
         // The step equals the full kill count, so the counter reaches the total in one frame; with
         // zero kills the loop is skipped.
-        float temp = 1 * totalKill;
         while (tempNum < totalKill)
         {
-            tempNum += temp;
+            tempNum += totalKill;
             TotalKillText.text = Mathf.Round(tempNum).ToString();
             PlaytypeSound();
             yield return null;
@@ -186,8 +185,7 @@ public class BaseUI : MonoBehaviour
             yield return null;
         }
         // Final text is the truncated total so it matches the coins actually added.
-        int tempTotalRewardText = (int)totalReward;
-        TotalRewardText.text = tempTotalRewardText.ToString();
+        TotalRewardText.text = ((int)totalReward).ToString();
     }
 
 

@@ -89,15 +89,11 @@ public class CheckPointPosRot : MonoBehaviour
         if (other.GetComponentInChildren<Collider>().tag.Equals("CanDestroy"))
         {
 
-            float forceX;
-            float forceY;
-            float forceZ;
-
-            forceX = Random.Range(-sideForce, sideForce);
+            float forceX = Random.Range(-sideForce, sideForce);
             // Sets velocity directly, replacing current motion. Upward is between half and full
             // upForce (0.1 gives 0.05 to 0.1), and sideways is symmetric around zero.
-            forceY = Random.Range(upForce / 2, upForce);
-            forceZ = Random.Range(-sideForce, sideForce);
+            float forceY = Random.Range(upForce / 2, upForce);
+            float forceZ = Random.Range(-sideForce, sideForce);
 
             var force = new Vector3(forceX, forceY, forceZ);
             this.GetComponent<Rigidbody>().velocity = force;

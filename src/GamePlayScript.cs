@@ -63,7 +63,7 @@ public class GamePlayScript : MonoBehaviour
         // Keeps the Resources name within Level1 to Level16. For example, SelectedLevel 20 loads
         // "Level16".
         levelNo = Mathf.Clamp(levelNo, 0, 15);
-        GameObject TrackPrefab = Instantiate(Resources.Load("Level" + (levelNo + 1), typeof(GameObject))) as GameObject;
+        Instantiate(Resources.Load("Level" + (levelNo + 1), typeof(GameObject)));
         UpdateRefIfPurchased();
 
 

@@ -56,13 +56,7 @@ public class Unity_MobileAds : MonoBehaviour
 
 	public bool isUnityAdLoaded()
 	{
-		bool canShowAd = false;
-		if (Advertisement.IsReady ()) 
-		{
-			canShowAd = true;
-		}
-
-		return canShowAd;
+		return Advertisement.IsReady ();
 	}
 		
 
@@ -70,14 +64,7 @@ public class Unity_MobileAds : MonoBehaviour
 
 	public bool isUnityRewardedVideoLoaded()
 	{
-		bool canShowRewardedAd = false;
-		if(  Advertisement.IsReady ("rewardedVideo")  )
-		{
-			canShowRewardedAd = true;
-		}
-
-		return canShowRewardedAd;
-
+		return Advertisement.IsReady ("rewardedVideo");
 	}
 
 	private string rewardType= string.Empty;

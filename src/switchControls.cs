@@ -14,7 +14,6 @@ public class switchControls : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		count = 0;
 		// Restoring count from the saved choice keeps the next press switching away from the mode
 		// shown now.
 		count = PlayerPrefs.GetInt ("Controls", 0);
