@@ -25,7 +25,6 @@ public class MainUIController : MonoBehaviour
     public Image LoadingBar;
     public MissionSelectionUI ref_SelectionUI;
     public GameObject DisableRemoveAdsButton, DisableUnlockAllLvlBtn, DisableUnlockAllVehiclesBtn;
-    static Dictionary<string, int> co;
 
 
 
